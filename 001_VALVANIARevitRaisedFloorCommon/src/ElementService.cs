@@ -147,7 +147,7 @@ internal class ElementService
         point.Set(offset);
     }
 
-    private static double GetHeightForRack(double height, RackType rackType = RackType.Regular)
+    private static double GetHeightForRack(double height, RackType rackType = RackType.Common)
     {
         // Catalogue heights are in millimetres while Revit works in feet, so the value is
         // converted before comparing and back after.

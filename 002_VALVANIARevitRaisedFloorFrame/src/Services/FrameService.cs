@@ -6,6 +6,7 @@ using VALVANIA.Revit.RaisedFloor.Common;
 using VALVANIA.Revit.RaisedFloor.Common.Models;
 using VALVANIA.Revit.RaisedFloor.Frame.Models;
 using VALVANIA.Revit.Share.Services;
+using static VALVANIA.Revit.RaisedFloor.Common.ElementService;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -236,7 +237,7 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Services
                         {
                             horizontals.Add(familyInstanceLine);
                         }
-                        else if (planLine.LineType == PlaneLineType.Vetrical)
+                        else if (planLine.LineType == PlaneLineType.Vertical)
                         {
                             verticals.Add(familyInstanceLine);
                         }

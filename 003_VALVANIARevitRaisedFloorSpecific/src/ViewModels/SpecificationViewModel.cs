@@ -155,7 +155,7 @@ namespace VALVANIA.Revit.RaisedFloor.Specification.ViewModels
             }
             if (table.Any())
             {
-                excelManager.ExportData(filePath, headers, table, FileFormat.Excel_2007); //filling table and open file
+                excelManager.ExportData(filePath, headers, table, FileFormat.EXCEL); //filling table and open file
                 Process.Start(filePath);
             }
         }
@@ -196,7 +196,7 @@ namespace VALVANIA.Revit.RaisedFloor.Specification.ViewModels
                 {
                     _allPlacedElements.RemoveAll(x => x.LevelId == levelFilter.Level.Id);
                 }
-                AllVMElements = [.. _allPlacedElements.Select(x => new ElementVM(x))];
+                AllVMElements = [.. _allPlacedElements.Select(x => new ElementVM(x, false))];
                 // Rack elements are added a second time as separate ElementVM(x, true) entries, so
                 // each rack shows up in the list twice in different forms.
                 var rackElements = _allPlacedElements.ToList().Where(el =>

@@ -29,13 +29,13 @@ namespace VALVANIA.Revit.Share.Views
             UserAnswer = true;
             // GetWindow returns null when the page is not hosted in a window; then the click only
             // sets the answer.
-            GetWindow(this)?.Close();
+            Window.GetWindow(this)?.Close();
         }
 
         private void NO_btn_Click(object sender, RoutedEventArgs e)
         {
             UserAnswer = false;
-            GetWindow(this)?.Close();
+            Window.GetWindow(this)?.Close();
         }
     }
 }

@@ -18,7 +18,7 @@ namespace VALVANIA.Revit.Share.Views
         private void Button_Click(object sender, RoutedEventArgs e)
         {
             // Closes the hosting window; when the page is not in a window, the click does nothing.
-            GetWindow(this)?.Close();
+            Window.GetWindow(this)?.Close();
         }
     }
 }
