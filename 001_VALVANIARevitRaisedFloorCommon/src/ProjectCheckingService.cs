@@ -154,10 +154,11 @@ namespace VALVANIA.Revit.RaisedFloor.Common
                     {
                         familySymbol.Activate();
                         var beam = ElementService.CreateBeam(_doc, familySymbol, _firstlevel, new XYZ(), StructuralType.NonStructural);
-                        // Each pass overwrites the result, so only the last type's outcome is
-                        // reported.
+                        // The first type that fails is reported.
                         result = CheckParameters(beam, _parameterNamesForBeamCreation);
                         _doc.Delete(beam.Id);
+                        if (!result.Status)
+                            break;
                     }
                 });
             }
@@ -185,9 +186,11 @@ namespace VALVANIA.Revit.RaisedFloor.Common
                     {
                         familySymbol.Activate();
                         var rack = ElementService.CreateRack(_doc, familySymbol, _firstlevel, new XYZ(), StructuralType.NonStructural);
-                        // As with beams, only the last rack type's result survives the loop.
+                        // As with beams, the first rack type that fails is reported.
                         result = CheckParameters(rack, _parameterNamesForRackCreation);
                         _doc.Delete(rack.Id);
+                        if (!result.Status)
+                            break;
                     }
                 });
             }
@@ -213,9 +216,11 @@ namespace VALVANIA.Revit.RaisedFloor.Common
                 {
                     foreach (var familySymbol in allFamilySymbols)
                     {
-                        // Passes false as the allSource flag, and only the last panel type's
-                        // result is kept.
+                        // Passes false as the allSource flag; the first panel type that fails is
+                        // reported.
                         result = CheckParameters(familySymbol, _parameterNamesForPanelCreation, false);
+                        if (!result.Status)
+                            break;
                     }
                 });
             }

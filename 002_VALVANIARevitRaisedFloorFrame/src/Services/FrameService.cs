@@ -405,9 +405,8 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Services
 
         private void GetSlabAndTopFloorFromFloors(List<Floor> allFloors, out Floor slab, out Floor topFloor)
         {
-            // The ordered result is not assigned, so allFloors keeps collector order and slab is
-            // simply the last floor found, not the highest by height above level.
-            allFloors.OrderBy(x => x.get_Parameter(BuiltInParameter.FLOOR_HEIGHTABOVELEVEL_PARAM).AsDouble());
+            // Ordered by height above level, so slab is the highest floor found.
+            allFloors = allFloors.OrderBy(x => x.get_Parameter(BuiltInParameter.FLOOR_HEIGHTABOVELEVEL_PARAM).AsDouble()).ToList();
 
             slab = allFloors.LastOrDefault();
 

@@ -156,7 +156,7 @@ namespace VALVANIA.Revit.RaisedFloor.Specification.ViewModels
             if (table.Any())
             {
                 excelManager.ExportData(filePath, headers, table, FileFormat.EXCEL); //filling table and open file
-                Process.Start(filePath);
+                Process.Start(new ProcessStartInfo { FileName = filePath, UseShellExecute = true });
             }
         }
         /// <summary>

@@ -133,9 +133,9 @@ namespace VALVANIA.Revit.Share.Services
             var assembly = Assembly.GetExecutingAssembly();
             var resources = assembly.GetManifestResourceNames();
             var assemblyName = assembly.GetName().Name;
-            // Every manifest resource is listed. "<assembly>.Families.Rack.rfa" gives "Rack", and
-            // names without that prefix come through unchanged.
-            return resources.Select(x =>
+            // Only the resources under Families are listed: "<assembly>.Families.Rack.rfa" gives
+            // "Rack"; the others (the XAML's .g.resources, the Excel template) are no families.
+            return resources.Where(x => x.StartsWith(assemblyName + ".Families.")).Select(x =>
                 x.Replace(assemblyName + ".Families.", string.Empty)
                 .Replace(".rfa", string.Empty));
         }
