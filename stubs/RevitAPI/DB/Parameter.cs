@@ -28,7 +28,7 @@ namespace Autodesk.Revit.DB
 
         public Definition Definition { get; }
 
-        public Element Element { get; }
+        internal Element Element { get; }
 
         public StorageType StorageType { get; }
 
