@@ -6,15 +6,12 @@ namespace Autodesk.Revit.UI
         internal RibbonItem(RibbonItemData data)
         {
             Name = data.Name;
-            ToolTip = data.ToolTip;
             LongDescription = data.LongDescription;
         }
 
         public string Name { get; }
 
         public string ItemText { get; set; }
-
-        public string ToolTip { get; set; }
 
         public string LongDescription { get; set; }
     }

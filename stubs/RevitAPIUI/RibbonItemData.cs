@@ -14,8 +14,6 @@ namespace Autodesk.Revit.UI
 
         public string Name { get; }
 
-        public string ToolTip { get; set; }
-
         public string LongDescription { get; set; }
     }
 

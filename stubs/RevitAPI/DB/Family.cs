@@ -34,8 +34,6 @@ namespace Autodesk.Revit.DB
 
         public FamilyPlacementType FamilyPlacementType { get; }
 
-        public Category FamilyCategory => Category;
-
         internal IEnumerable<(string Name, StorageType Type, Guid? Guid, object Value)> InstanceParameters => _instanceParameters;
 
         internal override IEnumerable<Element> Dependents => Document.Elements.OfType<FamilySymbol>().Where(x => x.Family == this);

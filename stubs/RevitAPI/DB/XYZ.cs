@@ -20,11 +20,7 @@ namespace Autodesk.Revit.DB
             Z = z;
         }
 
-        public static XYZ Zero { get; } = new XYZ(0, 0, 0);
-
         public static XYZ BasisX { get; } = new XYZ(1, 0, 0);
-
-        public static XYZ BasisY { get; } = new XYZ(0, 1, 0);
 
         public static XYZ BasisZ { get; } = new XYZ(0, 0, 1);
 
