@@ -228,12 +228,12 @@ internal class ElementService
         beamLengthParameter.Set(length);
     }
 
-    public static void RotateElementAsBeam(FamilyInstance beam, XYZ basePoint, double degrees)
+    public static void RotateElementAsBeam(FamilyInstance beam, XYZ basePoint, double radians)
     {
-        // Vertical axis through the base point, so the beam turns in plan. The angle is passed
-        // straight to RotateElement, which takes radians.
+        // Vertical axis through the base point, so the beam turns in plan. The angle is in
+        // radians, as RotateElement takes it.
         var line = Line.CreateBound(basePoint, basePoint + XYZ.BasisZ);
-        ElementTransformUtils.RotateElement(beam.Document, beam.Id, line, degrees);
+        ElementTransformUtils.RotateElement(beam.Document, beam.Id, line, radians);
     }
 
     public static BitmapImage GetImageFromSymbol(FamilySymbol symbol, int width, int height)
@@ -250,6 +250,7 @@ internal class ElementService
         {
             bitmap = symbol.GetPreviewImage(new System.Drawing.Size(width, height));
         }
+        using (bitmap)
         using (var stream = new MemoryStream())
         {
             bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Bmp);

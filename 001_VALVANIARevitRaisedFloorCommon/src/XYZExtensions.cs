@@ -6,12 +6,12 @@ namespace VALVANIA.Revit.RaisedFloor.Common
     internal static class XYZExtensions
     {
         /// <summary>
-        /// Rounds each coordinate to a whole unit before comparing, e.g. 2.4 and 1.6 both give 2;
-        /// values near .5 can fall either way.
+        /// Points closer than 0.01 feet are the same point, the tolerance FrameService also takes
+        /// for a point on a line.
         /// </summary>
         public static bool IsEquel(this XYZ p1, XYZ p2)
         {
-            if (Math.Round(p1.X) == Math.Round(p2.X) && Math.Round(p1.Y) == Math.Round(p2.Y) && Math.Round(p1.Z) == Math.Round(p2.Z))
+            if (p1.DistanceTo(p2) < 0.01)
                 return true;
             else
                 return false;

@@ -1,5 +1,6 @@
 using Autodesk.Revit.DB;
 using VALVANIA.Revit.RaisedFloor.Common;
+using VALVANIA.Revit.RaisedFloor.Common.Models;
 using VALVANIA.Revit.Share.Models;
 using VALVANIA.Revit.Share.Services;
 using System.Linq;
@@ -12,7 +13,7 @@ namespace VALVANIA.Revit.RaisedFloor.Tests
         [Fact]
         public void CheckTemplate_CompleteFamiliesPassEveryRowAndLeaveNoSample()
         {
-            var document = Template(firstRackHasH: true);
+            var document = Template(firstTypesComplete: true);
             var dictionary = new EngDictionary();
 
             var rows = new ProjectCheckingService(document, dictionary).GetPluginStatus(new CommonViewService().GetFamiliesNames());
@@ -23,15 +24,17 @@ namespace VALVANIA.Revit.RaisedFloor.Tests
         }
 
         [Fact]
-        public void CheckTemplate_TheFirstRackTypeWithoutHFailsTheRackRow()
+        public void CheckTemplate_AnIncompleteTypeBeforeCompleteOnesFailsItsRow()
         {
-            var document = Template(firstRackHasH: false);
+            var document = Template(firstTypesComplete: false);
 
             var rows = new ProjectCheckingService(document, new EngDictionary()).GetPluginStatus(new[] { "VALVANIA_Line", "VALVANIA_Point" });
 
-            Assert.False(rows[3].Status);
+            Assert.True(rows[0].Status && rows[1].Status);
+            Assert.All(rows.Skip(2), x => Assert.False(x.Status, x.Text));
+            Assert.Contains("'" + ElementService.BeamSectionHeightParameterName + "'", rows[2].ErrorMsg);
             Assert.Contains("'H'", rows[3].ErrorMsg);
-            Assert.True(rows.Where((x, i) => i != 3).All(x => x.Status));
+            Assert.Contains("'" + ElementService.MassParameter.ADSK_Name + "'", rows[4].ErrorMsg);
         }
 
         [Fact]
@@ -47,20 +50,35 @@ namespace VALVANIA.Revit.RaisedFloor.Tests
         }
 
         /// <summary>
-        /// The frame families, a beam type, two rack types (the first without H when asked) and a
-        /// panel type with every parameter the check looks for.
+        /// The frame families, and beam, rack and panel types with every parameter the check looks
+        /// for; when asked, each list of types starts with one that lacks a parameter (the beam
+        /// its section height, the rack H, the panel its mass).
         /// </summary>
-        private static Document Template(bool firstRackHasH)
+        private static Document Template(bool firstTypesComplete)
         {
             var document = TestModel.Document(out _, out _);
             TestModel.FrameSymbols(document);
+            if (!firstTypesComplete)
+            {
+                var beam = new Family(document, "VALVANIA_B_Help", FamilyPlacementType.WorkPlaneBased, BuiltInCategory.OST_GenericModel);
+                beam.AddInstanceParameter(ElementService.BeamLengthParameterName, StorageType.Double, null, 0.0);
+                beam.AddInstanceParameter(ElementService.BeamStartOffsetParameterName, StorageType.Double, null, 0.0);
+                beam.AddInstanceParameter(ElementService.BeamEndOffsetParameterName, StorageType.Double, null, 0.0);
+                new FamilySymbol(beam, "B-300").AddParameter(ElementService.BeamSectionWidthParameterName, StorageType.Double, 0.1);
+                PanelType(document, "VALVANIA_Panel_Light", ElementService.MassParameter);
+            }
             TestModel.BeamSymbol(document, "VALVANIA_B_Main", "B-600");
-            TestModel.RackSymbol(document, "VALVANIA_R_STF", "STF-300", firstRackHasH);
+            TestModel.RackSymbol(document, "VALVANIA_R_STF", "STF-300", firstTypesComplete);
             TestModel.RackSymbol(document, "VALVANIA_R_STD", "STD-700");
-            var panelType = new PanelType(document, "VALVANIA_Panel", 30 * TestModel.Mm);
-            foreach (var parameter in new[] { ElementService.NameParameter, ElementService.MarkParameter, ElementService.VendorCodeParameter, ElementService.ElementCodeParameter, ElementService.MassParameter, ElementService.MassTextParameter, ElementService.MaterialParameter, ElementService.UnitsParameter })
-                panelType.AddParameter(parameter.ADSK_Name, StorageType.String, string.Empty, parameter.ADSK_Id);
+            PanelType(document, "VALVANIA_Panel", null);
             return document;
+        }
+
+        private static void PanelType(Document document, string name, ParameterCast without)
+        {
+            var panelType = new PanelType(document, name, 30 * TestModel.Mm);
+            foreach (var parameter in new[] { ElementService.NameParameter, ElementService.MarkParameter, ElementService.VendorCodeParameter, ElementService.ElementCodeParameter, ElementService.MassParameter, ElementService.MassTextParameter, ElementService.MaterialParameter, ElementService.UnitsParameter }.Where(x => x != without))
+                panelType.AddParameter(parameter.ADSK_Name, StorageType.String, string.Empty, parameter.ADSK_Id);
         }
     }
 }
