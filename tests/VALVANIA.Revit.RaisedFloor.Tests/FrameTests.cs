@@ -2,12 +2,14 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.DB.Structure;
 using VALVANIA.Revit.RaisedFloor.Common;
+using VALVANIA.Revit.RaisedFloor.Frame.Commands;
 using VALVANIA.Revit.RaisedFloor.Frame.Models;
 using VALVANIA.Revit.RaisedFloor.Frame.Services;
 using VALVANIA.Revit.Share.Models;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Xunit;
 
 namespace VALVANIA.Revit.RaisedFloor.Tests
@@ -77,25 +79,26 @@ namespace VALVANIA.Revit.RaisedFloor.Tests
             // Racks stop under the panels and beams: 500 - 30 - 41 = 429 mm asked, 425 mm in the
             // catalogue.
             var rackHeight = height - ElementService.GetPanelThickness(document, roof) - ElementService.GetBeamSectionHeight(beamSymbol);
+            var handler = new PlaceElementsHandler();
             var racks = new List<FamilyInstance>();
             FamilyInstance mainBeam = null;
             FamilyInstance helpBeam = null;
+            FamilyInstance downBeam = null;
             TestModel.InTransaction(document, () =>
             {
                 rackSymbol.Activate();
                 beamSymbol.Activate();
                 foreach (var point in points)
-                {
-                    var rack = ElementService.CreateRack(document, rackSymbol, level, point, StructuralType.NonStructural);
-                    ElementService.SetHeightForElementAsRack(rack, rackHeight);
-                    ElementService.SetOffsetForElementAsRack(rack, offset);
-                    racks.Add(rack);
-                }
+                    racks.Add(Handler<FamilyInstance>(handler, "CreateRack", document, point, rackSymbol, level, rackHeight, offset, StructuralType.NonStructural));
                 var along = curves.First(x => x.IsHorizontal() && x.GetEndPoint(0).Y > 0);
-                // A piece of a cross line between two main beams, as the handler cuts them.
+                // Pieces of cross lines between two main beams, as the handler cuts them; the
+                // second is drawn towards -Y.
                 var across = Line.CreateBound(new XYZ(Cell, 0, 0), new XYZ(Cell, Cell, 0));
-                mainBeam = Beam(document, along, beamSymbol, level, rackHeight + offset, 0);
-                helpBeam = Beam(document, across, beamSymbol, level, rackHeight + offset, ElementService.GetBeamSectionWidth(beamSymbol) / 2);
+                var down = Line.CreateBound(new XYZ(2 * Cell, Cell, 0), new XYZ(2 * Cell, 0, 0));
+                var width = ElementService.GetBeamSectionWidth(beamSymbol);
+                mainBeam = Handler<FamilyInstance>(handler, "CreateBeam", document, along, beamSymbol, level, rackHeight, offset, StructuralType.NonStructural, 0.0);
+                helpBeam = Handler<FamilyInstance>(handler, "CreateBeam", document, across, beamSymbol, level, rackHeight, offset, StructuralType.NonStructural, width / 2);
+                downBeam = Handler<FamilyInstance>(handler, "CreateBeam", document, down, beamSymbol, level, rackHeight, offset, StructuralType.NonStructural, width / 2);
             });
 
             Assert.Equal(points.Count, racks.Count);
@@ -106,7 +109,7 @@ namespace VALVANIA.Revit.RaisedFloor.Tests
                 Assert.Equal(100 * Mm, rack.get_Parameter(BuiltInParameter.INSTANCE_ELEVATION_PARAM).AsDouble(), 9);
             });
             Assert.Equal(points.Select(x => (x.X, x.Y)), racks.Select(x => (x.Location as LocationPoint).Point).Select(x => (x.X, x.Y)));
-            foreach (var (beam, length, rotation, endOffset) in new[] { (mainBeam, 1800, 0, 0), (helpBeam, 600, Math.PI / 2, 20.5) })
+            foreach (var (beam, length, rotation, endOffset) in new[] { (mainBeam, 1800, 0, 0), (helpBeam, 600, Math.PI / 2, 20.5), (downBeam, 600, -Math.PI / 2, 20.5) })
             {
                 Assert.Equal(length * Mm, beam.LookupParameter(ElementService.BeamLengthParameterName).AsDouble(), 9);
                 Assert.Equal(529 * Mm, beam.get_Parameter(BuiltInParameter.INSTANCE_FREE_HOST_OFFSET_PARAM).AsDouble(), 9);
@@ -116,8 +119,9 @@ namespace VALVANIA.Revit.RaisedFloor.Tests
             }
             // Turned about its start, so it stays where the grid line starts.
             Assert.True((helpBeam.Location as LocationPoint).Point.IsAlmostEqualTo(new XYZ(Cell, 0, 0)));
+            Assert.True((downBeam.Location as LocationPoint).Point.IsAlmostEqualTo(new XYZ(2 * Cell, Cell, 0)));
 
-            TestModel.InTransaction(document, () => ElementService.AddElementsToAssembly(frame, new Element[] { roof, mainBeam, helpBeam }.Concat(racks)));
+            TestModel.InTransaction(document, () => ElementService.AddElementsToAssembly(frame, new Element[] { roof, mainBeam, helpBeam, downBeam }.Concat(racks)));
 
             Assert.True(ElementService.IsAlreadyBuildFrame(frame));
         }
@@ -139,7 +143,7 @@ namespace VALVANIA.Revit.RaisedFloor.Tests
         }
 
         [Fact]
-        public void PlaceElements_FrameWhoseMarkNamesNoElementFindsTheRoomHoldingItsCentre()
+        public void PlaceElements_FrameWhoseMarkNamesNoElementFindsTheRoomHoldingItsCentreOrNone()
         {
             var document = TestModel.Document(out var level, out _);
             TestModel.Room(level, TestModel.Rectangle(3000, 0, 4800, 1200));
@@ -153,6 +157,36 @@ namespace VALVANIA.Revit.RaisedFloor.Tests
             });
 
             Assert.Same(room, new AssemblyFrameService(document).GetSpaceFromAssembly(frame));
+
+            // An assembly of no family instance, outside every room, with a room on another level.
+            var upper = new Level(document, "Level 2", 3000 * Mm);
+            TestModel.Room(upper, TestModel.Rectangle(0, 0, 1800, 1200));
+            var floor = new Floor(level, TestModel.Rectangle(9000, 0, 9600, 600), 50 * Mm, 0);
+            AssemblyInstance loose = null;
+            TestModel.InTransaction(document, () => loose = AssemblyInstance.Create(document, new[] { floor.Id }, floor.Category.Id));
+
+            Assert.Null(new AssemblyFrameService(document).GetSpaceFromAssembly(loose));
+            Assert.Null(new AssemblyFrameService(document).GetLevelFromAssembly(loose));
+        }
+
+        [Fact]
+        public void PlaceElements_ARackOrBeamThatCannotBeSetUpIsNotPlacedAndNotLeftInTheModel()
+        {
+            var document = TestModel.Document(out var level, out _);
+            var rackWithoutH = TestModel.RackSymbol(document, ElementService.RackFamilyPrefix + "_STF", "STF-300", withH: false);
+            var beamSymbol = TestModel.BeamSymbol(document, ElementService.BeamFamilyPrefix + "_41", "41x41");
+            var handler = new PlaceElementsHandler();
+            var arc = Arc.Create(new XYZ(0, 0, 0), new XYZ(2 * Cell, 0, 0), new XYZ(Cell, Cell / 2, 0));
+
+            TestModel.InTransaction(document, () =>
+            {
+                rackWithoutH.Activate();
+                beamSymbol.Activate();
+                Assert.Null(Handler<FamilyInstance>(handler, "CreateRack", document, new XYZ(), rackWithoutH, level, 1.0, 0.0, StructuralType.NonStructural));
+                Assert.Null(Handler<FamilyInstance>(handler, "CreateBeam", document, arc, beamSymbol, level, 1.0, 0.0, StructuralType.NonStructural, 0.0));
+            });
+
+            Assert.Empty(new FilteredElementCollector(document).OfClass(typeof(FamilyInstance)));
         }
 
         /// <summary>
@@ -215,18 +249,11 @@ namespace VALVANIA.Revit.RaisedFloor.Tests
         }
 
         /// <summary>
-        /// A beam as PlaceElementsHandler.CreateBeam places it along the curve.
+        /// Calls the handler's own placing step; its Execute needs the window's progress bar.
         /// </summary>
-        private static FamilyInstance Beam(Document document, Curve curve, FamilySymbol symbol, Level level, double offset, double endOffset)
+        private static T Handler<T>(PlaceElementsHandler handler, string method, params object[] arguments)
         {
-            var start = curve.GetEndPoint(0);
-            var beam = ElementService.CreateBeam(document, symbol, level, start, StructuralType.NonStructural);
-            ElementService.SetLenghtForElementAsBeam(beam, curve.Length);
-            ElementService.SetOffsetForElement(beam, offset);
-            ElementService.RotateElementAsBeam(beam, start, ((Line)curve).Direction.AngleTo(XYZ.BasisX));
-            ElementService.SetBeamStartOffset(beam, endOffset);
-            ElementService.SetBeamEndOffset(beam, endOffset);
-            return beam;
+            return (T)typeof(PlaceElementsHandler).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(handler, arguments);
         }
 
         /// <summary>

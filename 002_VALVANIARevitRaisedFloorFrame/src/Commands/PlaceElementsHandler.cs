@@ -258,10 +258,11 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Commands
                 return null;
             }
 
+            FamilyInstance beam = null;
             try
             {
                 XYZ beamStartPoint = curve.GetEndPoint(0);
-                var beam = ElementService.CreateBeam(doc, beamSymbol, level, beamStartPoint,
+                beam = ElementService.CreateBeam(doc, beamSymbol, level, beamStartPoint,
                     structuralType);
 
                 if (beam == null)
@@ -269,11 +270,11 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Commands
                     return beam;
                 }
 
-                // AngleTo returns 0..π with no sign, so a direction of (1,-1,0) and one of (1,1,0)
-                // both give π/4. The cast to Line assumes straight curves; anything else throws
-                // and is caught, which yields null.
-                double angleRadian = (curve as Line).Direction
-                    .AngleTo(XYZ.BasisX);
+                // The signed angle from the X axis to the curve's direction, so a direction of
+                // (1,-1,0) gives -π/4 and one of (1,1,0) π/4. The cast to Line assumes straight
+                // curves; anything else throws and is caught, which yields null.
+                var direction = (curve as Line).Direction;
+                double angleRadian = Math.Atan2(direction.Y, direction.X);
                 ElementService.SetLenghtForElementAsBeam(beam, curve.Length);
                 ElementService.SetOffsetForElement(beam, heightForRacks + offsetFromHost);
                 ElementService.RotateElementAsBeam(beam, beamStartPoint, angleRadian);
@@ -284,6 +285,9 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Commands
             }
             catch
             {
+                // A beam that could not be set up does not stay in the model.
+                if (beam != null)
+                    doc.Delete(beam.Id);
                 return null;
             }
         }
@@ -303,10 +307,11 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Commands
             Level level, double heightForRacks, double offsetFromHost, StructuralType structuralType)
         {
             // A failed rack, including a null from creation that throws in the setters, is treated
-            // as not placed.
+            // as not placed and does not stay in the model.
+            FamilyInstance rack = null;
             try
             {
-                var rack = ElementService.CreateRack(doc, rackSymbol, level, point,
+                rack = ElementService.CreateRack(doc, rackSymbol, level, point,
                     structuralType);
 
                 ElementService.SetHeightForElementAsRack(rack, heightForRacks);
@@ -316,6 +321,8 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Commands
             }
             catch
             {
+                if (rack != null)
+                    doc.Delete(rack.Id);
                 return null;
             }
         }

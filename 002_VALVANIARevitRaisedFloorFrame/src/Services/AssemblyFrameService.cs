@@ -50,8 +50,9 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Services
 
         public Level GetLevelFromAssembly(AssemblyInstance frameAssembly)
         {
+            // Null when the assembly is in no room or space.
             var space = GetSpaceFromAssembly(frameAssembly);
-            return _doc.GetElement(space.LevelId) as Level;
+            return space == null ? null : _doc.GetElement(space.LevelId) as Level;
         }
 
         public Level GetLevelFromSpace(SpatialElement space)
@@ -104,7 +105,7 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Services
         /// <summary>
         /// First tries the element id stored in the mark parameter. If that fails, it looks for the
         /// room or space on the first member's level (or host) that contains the assembly center.
-        /// It returns null if nothing matches.
+        /// It returns null if nothing matches, or if the first member is no family instance.
         /// </summary>
         public SpatialElement GetSpaceFromAssembly(AssemblyInstance frameAssembly)
         {
@@ -130,7 +131,7 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Services
             var collector = new FilteredElementCollector(_doc);
             collector.OfClass(typeof(SpatialElement));
             var spaceElements = collector
-                .Where(s => s.LevelId == firstElement.LevelId || s.LevelId == firstElement.Host.Id)
+                .Where(s => s.LevelId == firstElement?.LevelId || s.LevelId == firstElement?.Host?.Id)
                 .Cast<SpatialElement>()
                 .Where(s =>
                 {

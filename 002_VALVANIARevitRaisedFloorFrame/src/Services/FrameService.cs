@@ -196,6 +196,12 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Services
                 return result;
             }
 
+            if (pointSymbol == null)
+            {
+                _viewService.ShowMessage(_dictionaryForBuildFrame.View_PointSymbolIsNull);
+                return result;
+            }
+
             if (height <= 0)
             {
                 _viewService.ShowMessage(_dictionaryForBuildFrame.View_HeightIsTooSmall);
@@ -257,8 +263,9 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Services
                 {
                     t.Start();
 
+                    // Named after the line family's category, which every member shares.
                     result = AssemblyInstance.Create(
-                        _doc, horizontals.Concat(verticals).Concat(points).Select(x => x.Id).ToList(), horizontals.FirstOrDefault().Category.Id);
+                        _doc, horizontals.Concat(verticals).Concat(points).Select(x => x.Id).ToList(), lineSymbol.Category.Id);
 
                     result.get_Parameter(ParameterForMark).Set(space.Id.ToString());
 
@@ -284,7 +291,8 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Services
 
                 // Dimensions need both lists non-empty, since each dimension line is taken from
                 // the first element of the other list.
-                CreateDimensions(horizontals, verticals);
+                if (horizontals.Any() && verticals.Any())
+                    CreateDimensions(horizontals, verticals);
 
             }
             catch (Exception er)

@@ -427,7 +427,7 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.ViewModels
         private void CreateFrame()
         {
             //Если линии есть
-            if (_planLines.Any())
+            if (_planLines != null && _planLines.Any())
             {
                 //Создать фальшпол
                 var assembly = _frameService.CreateFrame(_selectedSpace, _planLines, _planPoints, HeightFloor, GetOffsetForPoints(RackOffset));
