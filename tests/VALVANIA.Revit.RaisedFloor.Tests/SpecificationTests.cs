@@ -67,14 +67,14 @@ namespace VALVANIA.Revit.RaisedFloor.Tests
 
         /// <summary>
         /// As the specification window does: every element, racks once more as their join, grouped
-        /// by the element model's hash.
+        /// by the text of each column.
         /// </summary>
         private static List<ElementGroupVM> Groups(List<Element> elements)
         {
             var racks = elements.Where(x => ((ElementType)x.Document.GetElement(x.GetTypeId())).FamilyName.StartsWith(ElementService.RackFamilyPrefix));
             return elements.Select(x => new ElementVM(x, false))
                 .Concat(racks.Select(x => new ElementVM(x, true)))
-                .GroupBy(x => x.GetHashCode())
+                .GroupBy(x => (x.SymbolName, x.Number.Value, x.VendorCode.Value, x.Name.Value, x.Units.Value, x.Mass.Value, x.Notes.Value))
                 .Select(x => new ElementGroupVM(x.ToList()))
                 .ToList();
         }

@@ -206,9 +206,9 @@ namespace VALVANIA.Revit.RaisedFloor.Specification.ViewModels
                     else return false;
                 }).Select(x => new ElementVM(x, true));
                 AllVMElements = [.. AllVMElements.Concat(rackElements)];
-                // Elements are grouped by hash code, so the grouping depends on how ElementVM
-                // builds GetHashCode, and two unequal items that share a hash fall into one group.
-                var groupsEls = AllVMElements.GroupBy(x => x.GetHashCode());
+                // Elements are grouped by the text of each column they show, so only elements
+                // that read alike in every column share a group.
+                var groupsEls = AllVMElements.GroupBy(x => (x.SymbolName, x.Number.Value, x.VendorCode.Value, x.Name.Value, x.Units.Value, x.Mass.Value, x.Notes.Value));
                 var groups = new List<ElementGroupVM>();
                 foreach (var group in groupsEls)
                 {

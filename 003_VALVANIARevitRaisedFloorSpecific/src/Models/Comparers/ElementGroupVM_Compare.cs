@@ -56,7 +56,14 @@ namespace VALVANIA.Revit.RaisedFloor.Specification.Models.Comparers
                 case "Units":
                     return direction * string.Compare(x.Units, y.Units);
                 case "Mass":
-                    // Mass is compared as text, not as a number, so "10" sorts before "9".
+                    // Masses that read as numbers are compared by value and come before any other
+                    // text, which is compared as text.
+                    var xIsNumber = double.TryParse(x.Mass, out var xMass);
+                    var yIsNumber = double.TryParse(y.Mass, out var yMass);
+                    if (xIsNumber && yIsNumber)
+                        return direction * xMass.CompareTo(yMass);
+                    if (xIsNumber != yIsNumber)
+                        return direction * (xIsNumber ? -1 : 1);
                     return direction * string.Compare(x.Mass, y.Mass);
                 case "Notes":
                     return direction * string.Compare(x.Notes, y.Notes);
