@@ -25,13 +25,9 @@ namespace VALVANIA.Revit.Share.Services
 
         public void SetLanguage(LanguageType language)
         {
-            try
-            {
-                // Language changes only when the write succeeds; write errors are ignored.
-                File.WriteAllText(SettingsTempFilePath, ((int)language).ToString());
-                Language = language;
-            }
-            catch { }
+            // Language changes only when the write succeeds; a write error reaches the caller.
+            File.WriteAllText(SettingsTempFilePath, ((int)language).ToString());
+            Language = language;
         }
 
         public LanguageType GetLanguage()
