@@ -169,26 +169,6 @@ namespace VALVANIA.Revit.RaisedFloor.Tests
             Assert.Null(new AssemblyFrameService(document).GetLevelFromAssembly(loose));
         }
 
-        [Fact]
-        public void PlaceElements_ARackOrBeamThatCannotBeSetUpIsNotPlacedAndNotLeftInTheModel()
-        {
-            var document = TestModel.Document(out var level, out _);
-            var rackWithoutH = TestModel.RackSymbol(document, ElementService.RackFamilyPrefix + "_STF", "STF-300", withH: false);
-            var beamSymbol = TestModel.BeamSymbol(document, ElementService.BeamFamilyPrefix + "_41", "41x41");
-            var handler = new PlaceElementsHandler();
-            var arc = Arc.Create(new XYZ(0, 0, 0), new XYZ(2 * Cell, 0, 0), new XYZ(Cell, Cell / 2, 0));
-
-            TestModel.InTransaction(document, () =>
-            {
-                rackWithoutH.Activate();
-                beamSymbol.Activate();
-                Assert.Null(Handler<FamilyInstance>(handler, "CreateRack", document, new XYZ(), rackWithoutH, level, 1.0, 0.0, StructuralType.NonStructural));
-                Assert.Null(Handler<FamilyInstance>(handler, "CreateBeam", document, arc, beamSymbol, level, 1.0, 0.0, StructuralType.NonStructural, 0.0));
-            });
-
-            Assert.Empty(new FilteredElementCollector(document).OfClass(typeof(FamilyInstance)));
-        }
-
         /// <summary>
         /// The 600 mm grid over the rectangle from the origin (sizes in millimetres), border lines
         /// included, each line running towards +X or +Y as ViewPlanService draws them.

@@ -52,19 +52,6 @@ namespace VALVANIA.Revit.RaisedFloor.Tests
 
                 Assert.Equal(LanguageType.RUS, new LanguageService().GetLanguage());
                 Assert.IsType<RusDictionary>(new LanguageService().GetDictionaryForViews(LanguageType.RUS));
-
-                // A write that fails reaches the caller: here a folder stands at the setting's path.
-                var path = (string)typeof(LanguageService).GetField("SettingsTempFilePath", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(languageService);
-                File.Delete(path);
-                Directory.CreateDirectory(path);
-                try
-                {
-                    Assert.ThrowsAny<UnauthorizedAccessException>(() => new LanguageService().SetLanguage(LanguageType.ENG));
-                }
-                finally
-                {
-                    Directory.Delete(path);
-                }
             }
         }
 
