@@ -60,11 +60,7 @@ namespace VALVANIA.Revit.RaisedFloor.Tests
             TestModel.FrameSymbols(document);
             if (!firstTypesComplete)
             {
-                var beam = new Family(document, "VALVANIA_B_Help", FamilyPlacementType.WorkPlaneBased, BuiltInCategory.OST_GenericModel);
-                beam.AddInstanceParameter(ElementService.BeamLengthParameterName, StorageType.Double, null, 0.0);
-                beam.AddInstanceParameter(ElementService.BeamStartOffsetParameterName, StorageType.Double, null, 0.0);
-                beam.AddInstanceParameter(ElementService.BeamEndOffsetParameterName, StorageType.Double, null, 0.0);
-                new FamilySymbol(beam, "B-300").AddParameter(ElementService.BeamSectionWidthParameterName, StorageType.Double, 0.1);
+                TestModel.BeamSymbol(document, "VALVANIA_B_Help", "B-300", withSectionHeight: false);
                 PanelType(document, "VALVANIA_Panel_Light", ElementService.MassParameter);
             }
             TestModel.BeamSymbol(document, "VALVANIA_B_Main", "B-600");

@@ -70,16 +70,18 @@ namespace VALVANIA.Revit.RaisedFloor.Tests
         }
 
         /// <summary>
-        /// A work plane based beam type with its length, section and end offsets.
+        /// A work plane based beam type with its length, section (height left out when asked) and
+        /// end offsets.
         /// </summary>
-        public static FamilySymbol BeamSymbol(Document document, string familyName, string typeName)
+        public static FamilySymbol BeamSymbol(Document document, string familyName, string typeName, bool withSectionHeight = true)
         {
             var family = new Family(document, familyName, FamilyPlacementType.WorkPlaneBased, BuiltInCategory.OST_GenericModel);
             family.AddInstanceParameter(ElementService.BeamLengthParameterName, StorageType.Double, null, 0.0);
             family.AddInstanceParameter(ElementService.BeamStartOffsetParameterName, StorageType.Double, null, 0.0);
             family.AddInstanceParameter(ElementService.BeamEndOffsetParameterName, StorageType.Double, null, 0.0);
             var symbol = new FamilySymbol(family, typeName);
-            symbol.AddParameter(ElementService.BeamSectionHeightParameterName, StorageType.Double, 41 * Mm);
+            if (withSectionHeight)
+                symbol.AddParameter(ElementService.BeamSectionHeightParameterName, StorageType.Double, 41 * Mm);
             symbol.AddParameter(ElementService.BeamSectionWidthParameterName, StorageType.Double, 41 * Mm);
             return symbol;
         }
