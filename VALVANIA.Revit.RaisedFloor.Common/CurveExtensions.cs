@@ -11,8 +11,8 @@ internal static class CurveExtensions
     /// </summary>
     public static bool IsHorizontal(this Curve curve)
     {
-        var greетdAngle = 1;
-        double angle = Math.PI / 180 * greетdAngle;
+        var degreeAngle = 1;
+        double angle = Math.PI / 180 * degreeAngle;
         var value = (curve as Line).Direction.AngleTo(XYZ.BasisX);
         // AngleTo returns 0..π, so the second band catches lines pointing along −X.
         if ((-angle <= value && value <= angle) || (-angle + Math.PI <= value && value <= angle + Math.PI))

@@ -220,7 +220,7 @@ internal class ElementService
         point.Set(height);
     }
 
-    public static void SetLenghtForElementAsBeam(FamilyInstance beam, double length)
+    public static void SetLengthForElementAsBeam(FamilyInstance beam, double length)
     {
         if (beam.LookupParameter(BeamLengthParameterName) is not Parameter beamLengthParameter)
             throw new Exception($"Not found parameter {BeamLengthParameterName}");

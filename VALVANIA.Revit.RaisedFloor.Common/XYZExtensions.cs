@@ -9,7 +9,7 @@ namespace VALVANIA.Revit.RaisedFloor.Common
         /// Points closer than 0.01 feet are the same point, the tolerance FrameService also takes
         /// for a point on a line.
         /// </summary>
-        public static bool IsEquel(this XYZ p1, XYZ p2)
+        public static bool IsEqual(this XYZ p1, XYZ p2)
         {
             if (p1.DistanceTo(p2) < 0.01)
                 return true;

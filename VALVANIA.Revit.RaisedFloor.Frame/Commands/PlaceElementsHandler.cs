@@ -275,7 +275,7 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Commands
                 // curves; anything else throws and is caught, which yields null.
                 var direction = (curve as Line).Direction;
                 double angleRadian = Math.Atan2(direction.Y, direction.X);
-                ElementService.SetLenghtForElementAsBeam(beam, curve.Length);
+                ElementService.SetLengthForElementAsBeam(beam, curve.Length);
                 ElementService.SetOffsetForElement(beam, heightForRacks + offsetFromHost);
                 ElementService.RotateElementAsBeam(beam, beamStartPoint, angleRadian);
                 ElementService.SetBeamStartOffset(beam, beamSectionWidthOffset);
@@ -344,11 +344,11 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Commands
             // An end point is added when any intersection differs from it, so it is not added when
             // there are no intersections at all or when every intersection coincides with it;
             // duplicates may remain and are dropped later as zero-length segments.
-            if (result.Any(x => !x.IsEquel(curve.GetEndPoint(0))))
+            if (result.Any(x => !x.IsEqual(curve.GetEndPoint(0))))
             {
                 result.Add(curve.GetEndPoint(0));
             }
-            if (result.Any(x => !x.IsEquel(curve.GetEndPoint(1))))
+            if (result.Any(x => !x.IsEqual(curve.GetEndPoint(1))))
             {
                 result.Add(curve.GetEndPoint(1));
             }
@@ -373,7 +373,7 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Commands
             // lines. With fewer than two points no segments result.
             for (int i = 1; i < points.Count; i++)
             {
-                if (!points[i - 1].IsEquel(points[i]))
+                if (!points[i - 1].IsEqual(points[i]))
                 {
                     result.Add(Line.CreateBound(points[i - 1], points[i]));
                 }

@@ -185,12 +185,12 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Services
 
                     // A crossing already used is skipped so no two supports are placed on the same
                     // point.
-                    if (usedPoints.Any(x => cross.IsEquel(x)))
+                    if (usedPoints.Any(x => cross.IsEqual(x)))
                         continue;
 
                     // When existing points are given, only crossings that match one of them are
                     // kept, which rebuilds a previous layout instead of filling the full grid.
-                    if (existedPlanPoints != null && !existedPlanPoints.Any(x => x.Point.IsEquel(cross)))
+                    if (existedPlanPoints != null && !existedPlanPoints.Any(x => x.Point.IsEqual(cross)))
                         continue;
 
                     var planPoint = new PlanPoint(verticalPlanLine.BasePointMin, verticalPlanLine.BasePointMax, cross, verticalPlanLine.PlaneOnView, PlanItemType.Main, verticalPlanLine.Scale, verticalPlanLine.UnitsConvertValue, true);

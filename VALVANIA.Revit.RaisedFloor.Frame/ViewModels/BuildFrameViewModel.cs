@@ -540,7 +540,7 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.ViewModels
             foreach (var point in _planPoints)
             {
                 //Если не существует такой точки, которая будет парной только что добавленной - она будет добавлена
-                if (!clearedPoints.Any(x => x.Point.IsEquel(point.Point)))
+                if (!clearedPoints.Any(x => x.Point.IsEqual(point.Point)))
                 {
                     clearedPoints.Add(point);
                 }
