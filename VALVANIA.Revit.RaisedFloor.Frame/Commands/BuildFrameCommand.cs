@@ -28,7 +28,7 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Commands
         /// </summary>
         public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
-            CommonViewService _viewService = new CommonViewService();
+            CommonViewService viewService = new CommonViewService();
             var uiDoc = commandData.Application.ActiveUIDocument;
             Document doc = uiDoc.Document;
             View activeView = doc.ActiveView;
@@ -47,7 +47,7 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Commands
                 ViewType.EngineeringPlan, ViewType.CeilingPlan};
             if (!validViewTypes.Contains(activeView.ViewType))
             {
-                _viewService.ShowMessage(dictionary.Message_GoToLevelPlan);
+                viewService.ShowMessage(dictionary.Message_GoToLevelPlan);
                 return Result.Succeeded;
             }
             var filter = new SpatialSelectionFilter();
@@ -76,7 +76,7 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Commands
                 frameView.DataContext = new BuildFrameViewModel(
                     uiDoc, space, activeView, frameView.ViewPlane, dictionary);
 
-                var w = _viewService.CreateWindow(frameView, 1100, 700);
+                var w = viewService.CreateWindow(frameView, 1100, 700);
                 // The dialog is modal; the build itself runs later through the external event,
                 // after the command's API context has ended.
                 w.ShowDialog();
@@ -85,7 +85,7 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Commands
             }
             catch (Exception e)
             {
-                _viewService.ShowMessage(e.Message);
+                viewService.ShowMessage(e.Message);
                 return Result.Failed;
             }
         }

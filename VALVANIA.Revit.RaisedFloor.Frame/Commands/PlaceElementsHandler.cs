@@ -97,8 +97,8 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Commands
         /// </summary>
         public void Execute(UIApplication app)
         {
-            int countRefsForBeams = _referencesForBuildFrame.Item1.Count;
-            int countRefsForRacks = _referencesForBuildFrame.Item2.Count;
+            int countRefsForBeams = _referencesForBuildFrame.forBeam.Count;
+            int countRefsForRacks = _referencesForBuildFrame.forRack.Count;
             int countPlacedRacks = 0;
             int countPlacedBeams = 0;
             List<Element> elements = new List<Element>();
@@ -113,7 +113,7 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Commands
             // null check.
             FootPrintRoof frRaisedFloor = _floorService?.
                 CreateRaisedFloorAsRoof(_selectedSpace, _raisedFloorType.Id,
-                _heightForRacks + _offsetFromHost, _referencesForBuildFrame.Item1);
+                _heightForRacks + _offsetFromHost, _referencesForBuildFrame.forBeam);
             elements.Add(frRaisedFloor);
 
 
@@ -125,7 +125,7 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Commands
             // in place, so a second run without a new Raise would subtract again.
             _heightForRacks -= panelThickness + beamSectionHeight;
 
-            var (validHorizontalRefs, validVerticalRefs) = SeparateCurvesByHV(_referencesForBuildFrame.Item1);
+            var (validHorizontalRefs, validVerticalRefs) = SeparateCurvesByHV(_referencesForBuildFrame.forBeam);
             var curvesForMainDirection = _isHorizontalMainBeamDirection
                 ? validHorizontalRefs : validVerticalRefs;
 
@@ -156,7 +156,7 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Commands
                 StructuralType structuralType = StructuralType.NonStructural;
 
                 // Размещение стоек.
-                foreach (XYZ rackPoint in _referencesForBuildFrame.Item2)
+                foreach (XYZ rackPoint in _referencesForBuildFrame.forRack)
                 { 
                     var rack = CreateRack(_doc, rackPoint, _selectedRackType,
                         _placementLevel, _heightForRacks, _offsetFromHost,
@@ -174,12 +174,12 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Commands
                 // размещение основных балок.
                 foreach (var beamCurve in curvesForMainDirection)
                 {
-                    var beamHorizontal = CreateBeam(_doc, beamCurve, _selectedBeamType,
+                    var mainBeam = CreateBeam(_doc, beamCurve, _selectedBeamType,
                         _placementLevel, _heightForRacks, _offsetFromHost,
                         structuralType, 0);
-                    if (beamHorizontal != null)
+                    if (mainBeam != null)
                     {
-                        elements.Add(beamHorizontal);
+                        elements.Add(mainBeam);
                         countPlacedBeams++;
                     }
                     _progressBar.Dispatcher.Invoke(pbDelegate, DispatcherPriority.Background);
@@ -191,12 +191,12 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Commands
                 // размещение второстепенных балок.
                 foreach (var beamCurve in helpCurves)
                 {
-                    var beamVerical = CreateBeam(_doc, beamCurve, _selectedBeamType,
+                    var helpBeam = CreateBeam(_doc, beamCurve, _selectedBeamType,
                         _placementLevel, _heightForRacks, _offsetFromHost,
                         structuralType, helpBeamOffsetLength);
-                    if (beamVerical != null)
+                    if (helpBeam != null)
                     {
-                        elements.Add(beamVerical);
+                        elements.Add(helpBeam);
                         countPlacedBeams++;
                     }
                     _progressBar.Dispatcher.Invoke(pbDelegate, DispatcherPriority.Background);

@@ -114,9 +114,9 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Services
             {
                 // The mark holds an element id as an integer string; any other text falls through
                 // to the geometric search.
-                if (int.TryParse(parameterForMark, out var spacerId))
+                if (int.TryParse(parameterForMark, out var spaceId))
                 {
-                    var elem = _doc.GetElement(new ElementId(spacerId));
+                    var elem = _doc.GetElement(new ElementId(spaceId));
                     if (elem != null)
                     {
                         // If the id now points to an element that is not a spatial element, this

@@ -15,7 +15,7 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Services
 {
     internal class FrameService : CommonRevitElementService
     {
-        public static BuildFrameFormat StandartFrameGrid = new BuildFrameFormat(600, 600);
+        public static BuildFrameFormat StandardFrameGrid = new BuildFrameFormat(600, 600);
 
         View _currentView;
         CommonViewService _viewService;
@@ -54,7 +54,7 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Services
                 // Pieces from SeparateLinesBySpace lie wholly inside or wholly outside the
                 // boundary, so testing the midpoint is enough to decide which to keep.
                 var midPoint = (line.EndPoint + line.StartPoint) / 2;
-                if (IsPoitInSpatial(space, midPoint) == true)
+                if (IsPointInSpatial(space, midPoint) == true)
                 {
                     yield return line;
                 }
@@ -77,14 +77,14 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Services
         {
             foreach (var point in planPoints)
             {
-                if (IsPoitInSpatial(space, point.Point) == true)
+                if (IsPointInSpatial(space, point.Point) == true)
                 {
                     yield return point;
                 }
             }
         }
 
-        private bool IsPoitInSpatial(SpatialElement space, XYZ point)
+        private bool IsPointInSpatial(SpatialElement space, XYZ point)
         {
             // Dispatch by runtime type name; any other SpatialElement such as an area throws and
             // stops the filtering.
@@ -105,7 +105,7 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Services
 
         private IEnumerable<PlanLine> GetNewLinesByIntersections(IEnumerable<Curve> spaceCurves, IEnumerable<PlanLine> planLines)
         {
-            VALVANIA.Revit.RaisedFloor.Common.Models.XYZ_2DComparer _2DComparer = new VALVANIA.Revit.RaisedFloor.Common.Models.XYZ_2DComparer();
+            XYZ_2DComparer comparer2D = new XYZ_2DComparer();
 
             foreach (var planLine in planLines)
             {
@@ -128,7 +128,7 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Services
                 // Sorting with the 2D comparer puts the start, the boundary crossings and the end
                 // in order along the line, so each neighbouring pair is one piece between
                 // crossings.
-                intersections.Sort(_2DComparer);
+                intersections.Sort(comparer2D);
 
                 // Pieces of 1.0 foot or shorter are dropped, so intersection points that land next
                 // to each other or next to an end of the grid line do not produce tiny segments.
@@ -386,13 +386,13 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Services
                 // Each beam is referenced by the start point of its first line in symbol geometry,
                 // so all references in one dimension are collinear along the other direction.
                 horizontals.ForEach(line => horizontalsReferences.Append(GetCurveReference(line, opt)));
-                var hl = (verticals.FirstOrDefault().Location as LocationCurve).Curve as Line;
-                _doc.Create.NewDimension(_currentView, hl, horizontalsReferences);
+                var horizontalsDimensionLine = (verticals.FirstOrDefault().Location as LocationCurve).Curve as Line;
+                _doc.Create.NewDimension(_currentView, horizontalsDimensionLine, horizontalsReferences);
 
                 var verticalsReferences = new ReferenceArray();
                 verticals.ForEach(line => verticalsReferences.Append(GetCurveReference(line, opt)));
-                var verticalsLines = (horizontals.FirstOrDefault().Location as LocationCurve).Curve as Line;
-                _doc.Create.NewDimension(_currentView, verticalsLines, verticalsReferences);
+                var verticalsDimensionLine = (horizontals.FirstOrDefault().Location as LocationCurve).Curve as Line;
+                _doc.Create.NewDimension(_currentView, verticalsDimensionLine, verticalsReferences);
 
                 t.Commit();
             }
@@ -404,9 +404,9 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Services
         /// </summary>
         private Reference GetCurveReference(FamilyInstance instanceLine, Options opt) => ((((instanceLine.get_Geometry(opt).FirstOrDefault() as GeometryInstance).SymbolGeometry.FirstOrDefault(x => x is Line) as Line)).GetEndPointReference(0));
 
-        public void GetSlabAndTopFloorUnderAssebly(SpatialElement space, out Floor slab, out Floor topFloor)
+        public void GetSlabAndTopFloorUnderSpace(SpatialElement space, out Floor slab, out Floor topFloor)
         {
-            var floors = GetFloorsUnderpace(space);
+            var floors = GetFloorsUnderSpace(space);
 
             GetSlabAndTopFloorFromFloors(floors, out slab, out topFloor);
         }
@@ -420,11 +420,11 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Services
 
             // topFloor is the floor with the highest absolute offset among those found; both
             // outputs are null when no floor is found.
-            var orderByAbswCounted = allFloors.OrderBy(x => x.get_Parameter(BuiltInParameter.FLOOR_ABSOLUTE_OFFSET).AsDouble());
-            topFloor = orderByAbswCounted.LastOrDefault();
+            var orderedByAbsoluteOffset = allFloors.OrderBy(x => x.get_Parameter(BuiltInParameter.FLOOR_ABSOLUTE_OFFSET).AsDouble());
+            topFloor = orderedByAbsoluteOffset.LastOrDefault();
         }
 
-        private List<Floor> GetFloorsUnderpace(SpatialElement space)
+        private List<Floor> GetFloorsUnderSpace(SpatialElement space)
         {
             List<Floor> floors = new List<Floor>();
 
@@ -446,15 +446,15 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Services
                 var faces = GetFacesFromElement(floor);
                 // The largest planar face, and of equal ones the highest, is taken as the floor's
                 // top face; faces with the same area differ only by Z.
-                var bottomFace = GetMaxFace(faces);
+                var topFace = GetMaxFace(faces);
 
                 var point = p.FirstOrDefault();
                 // The probe line reaches 3 feet below and above the boundary point, so only floors
                 // whose top face is within that range of the room level are found.
-                double heigth = 3;
-                var l = Line.CreateBound(new XYZ(point.X, point.Y, point.Z - heigth), new XYZ(point.X, point.Y, point.Z + heigth));
+                double height = 3;
+                var l = Line.CreateBound(new XYZ(point.X, point.Y, point.Z - height), new XYZ(point.X, point.Y, point.Z + height));
 
-                if (GetIntersection(bottomFace, l) != null)
+                if (GetIntersection(topFace, l) != null)
                 {
                     floors.Add(floor);
                 }

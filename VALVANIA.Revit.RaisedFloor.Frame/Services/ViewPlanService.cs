@@ -49,8 +49,8 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Services
                 return new List<Polygon> { polygon };
             }
 
-            var polygon1 = CreatePolygonByCurves(bb, footPrints.FirstOrDefault(), _fillColorRoomPreview);
-            result.Add(polygon1);
+            var roomPolygon = CreatePolygonByCurves(bb, footPrints.FirstOrDefault(), _fillColorRoomPreview);
+            result.Add(roomPolygon);
 
             for (int i = 1; i < footPrints.Count(); i++)
             {
@@ -65,18 +65,18 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Services
         {
             var points = _frameService.GetXYZsFromCurves(curves);
 
-            var minPoint1 = boundingBox.Min;
-            var maxPoint1 = boundingBox.Max;
+            var minPoint = boundingBox.Min;
+            var maxPoint = boundingBox.Max;
 
-            var difference1 = maxPoint1 - minPoint1;
+            var difference = maxPoint - minPoint;
             // The scale fits the bounding box width to the window width; for example, 20 units
             // across a 600-pixel window gives 30 pixels per unit. Height is not fitted separately.
-            var scale = _windowWidth / difference1.X;
+            var scale = _windowWidth / difference.X;
 
-            var offsetX = minPoint1.X;
+            var offsetX = minPoint.X;
             // The offset uses the maximum Y because screen Y grows downward, so the top edge of
             // the box maps to zero.
-            var offsetY = maxPoint1.Y;
+            var offsetY = maxPoint.Y;
 
             return new Polygon
             {
@@ -163,8 +163,8 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.Services
 
             // The ratio is truncated to an integer; if the chosen step is smaller than the
             // standard step it becomes zero and the loops never advance.
-            var xOffsetStep = (int)(buildFormat.X_step / FrameService.StandartFrameGrid.X_step);
-            var yOffsetStep = (int)(buildFormat.Y_step / FrameService.StandartFrameGrid.Y_step);
+            var xOffsetStep = (int)(buildFormat.X_step / FrameService.StandardFrameGrid.X_step);
+            var yOffsetStep = (int)(buildFormat.Y_step / FrameService.StandardFrameGrid.Y_step);
 
             // An offset beyond the number of lines falls back to zero so that at least the first
             // line is used.

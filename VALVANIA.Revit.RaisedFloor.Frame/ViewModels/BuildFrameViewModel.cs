@@ -51,7 +51,7 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.ViewModels
         /// Lines are always laid on a 600 by 600 grid, whatever format is chosen; the selected
         /// format only drives post placement.
         /// </summary>
-        private BuildFrameFormat _formatForLines = new BuildFrameFormat(600, 600);
+        private BuildFrameFormat _formatForLines = FrameService.StandardFrameGrid;
         private bool _canSelectFormat = true;
         private double _heightFloor = 1000;
         private bool _isEnableSelectRackBinding = true;
@@ -342,7 +342,7 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.ViewModels
             CreateNewPointPreviewCommand = new DelegateCommand(CreateNewPointPreview);
 
             //Полчучение перекрытий, которые находятся под пространством. Определяется, по размеру площади и объему Bounding Box
-            _frameService.GetSlabAndTopFloorUnderAssebly(_selectedSpace, out _slab, out _topFloor);
+            _frameService.GetSlabAndTopFloorUnderSpace(_selectedSpace, out _slab, out _topFloor);
             // Without both the slab and the top floor, the binding choice is locked, so only the
             // default level binding applies.
             if (_slab == null || _topFloor == null)

@@ -50,7 +50,7 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.ViewModels
         private readonly ISelectionFilter _assemblyFilter;
         private Window _mainWindow;
         private PlaceElementsPage _page;
-        private readonly AssemblyFrameService _buildFrameService;
+        private readonly AssemblyFrameService _assemblyFrameService;
         private readonly CommonViewService _viewService;
         private readonly RackService _rackService;
         public ModelNameType<BeamDirectionType> HorizontalBeamDirection { get; private set; }
@@ -201,7 +201,7 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.ViewModels
             _uidoc = uidoc;
             _handler = handler;
             _dictionaryForPlaceFrame = dictionaryForPlaceFrame;
-            _buildFrameService = new AssemblyFrameService(_uidoc.Document);
+            _assemblyFrameService = new AssemblyFrameService(_uidoc.Document);
             _viewService = new CommonViewService();
             _assemblyFilter = new AssemblyInstanceSelectionFilter();
             _rackService = new RackService();
@@ -292,7 +292,7 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.ViewModels
             {
                 // The frame height is read in Revit internal feet and converted into the units
                 // that the rack height ranges use.
-                var heightFloor = _buildFrameService.GetHeightFromAssembly(SelectedFrame)*ElementService.FootUnitsConverterValue;
+                var heightFloor = _assemblyFrameService.GetHeightFromAssembly(SelectedFrame)*ElementService.FootUnitsConverterValue;
                 AllRackTypes = AllRackTypes.Where(x => RackFilterByHeight(x.Name, heightFloor)).ToList();
                 if (AllRackTypes == null) AllRackTypes = new List<FamilySymbol>();
                 // Picks the first rack that fits the new height, or null if none fits, which then
@@ -318,7 +318,7 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.ViewModels
         private void SelectFrame(AssemblyInstance assemblyInstance)
         {
             SelectedFrame = assemblyInstance;
-            (_curves , _points, _heightForRack) = _buildFrameService.GetFrameElementsFromFrameAssembly(assemblyInstance);
+            (_curves , _points, _heightForRack) = _assemblyFrameService.GetFrameElementsFromFrameAssembly(assemblyInstance);
             ShowFramePreview(_curves);
             ShowUserDirectionChoose();
         }
@@ -377,9 +377,9 @@ namespace VALVANIA.Revit.RaisedFloor.Frame.ViewModels
                     AfterCreation();
                     return;
                 }
-                var space = _buildFrameService.GetSpaceFromAssembly(_selectedFrame);
-                var level = _buildFrameService.GetLevelFromSpace(space);
-                var offset = _buildFrameService.GetOffsetFromRackPoint(_selectedFrame);
+                var space = _assemblyFrameService.GetSpaceFromAssembly(_selectedFrame);
+                var level = _assemblyFrameService.GetLevelFromSpace(space);
+                var offset = _assemblyFrameService.GetOffsetFromRackPoint(_selectedFrame);
 
                 if (SelectedRackType != null && SelectedBeamType != null)
                 {

@@ -33,8 +33,8 @@ namespace VALVANIA.Revit.RaisedFloor.Tests
             new Floor(level, TestModel.Rectangle(-300, -300, 2100, 1500), 200 * Mm, 0);
             var service = new FrameService(view, new EngDictionary());
 
-            service.GetSlabAndTopFloorUnderAssebly(room, out var slab, out var topFloor);
-            service.GetSlabAndTopFloorUnderAssebly(bare, out var noSlab, out var noTopFloor);
+            service.GetSlabAndTopFloorUnderSpace(room, out var slab, out var topFloor);
+            service.GetSlabAndTopFloorUnderSpace(bare, out var noSlab, out var noTopFloor);
 
             Assert.Same(higher, slab);
             Assert.Same(higher, topFloor);
