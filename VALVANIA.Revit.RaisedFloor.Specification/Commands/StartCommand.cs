@@ -21,7 +21,7 @@ namespace VALVANIA.Revit.RaisedFloor.Specification.Commands
         public Result Execute(ExternalCommandData commandData, ref string message, Autodesk.Revit.DB.ElementSet elements)
         {
             // Created before the try so the catch block can still use it to show the error.
-            var views = new CommonViewService();
+            var viewService = new CommonViewService();
             var uidoc = commandData.Application.ActiveUIDocument;
             try
             {
@@ -31,10 +31,10 @@ namespace VALVANIA.Revit.RaisedFloor.Specification.Commands
                 // The view strings come from the language detected in Revit, so the page opens in
                 // that language.
                 var viewModel = new SpecificationViewModel(uidoc, dict);
-                var wpf = new SpecificationPage { DataContext = viewModel };
+                var page = new SpecificationPage { DataContext = viewModel };
                 // The window is created at 900 by 600.
-                var wnd = views.CreateWindow(wpf, 900, 600);
-                views.ShowWnd(wnd);
+                var wnd = viewService.CreateWindow(page, 900, 600);
+                viewService.ShowWnd(wnd);
                 // Succeeded is returned once the window has been shown; ShowWnd decides whether
                 // this waits for the window to close.
                 return Result.Succeeded;
@@ -43,7 +43,7 @@ namespace VALVANIA.Revit.RaisedFloor.Specification.Commands
             {
                 // Any failure while building or showing the window is shown to the user as a
                 // message and reported to Revit as Failed, not rethrown.
-                views.ShowMessage(ex.Message);
+                viewService.ShowMessage(ex.Message);
                 return Result.Failed;
             }
         }

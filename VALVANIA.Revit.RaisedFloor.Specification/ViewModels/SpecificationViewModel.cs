@@ -167,7 +167,7 @@ namespace VALVANIA.Revit.RaisedFloor.Specification.ViewModels
         {
             try
             {
-                var familesNames = _viewService.GetFamiliesNames();
+                var familiesNames = _viewService.GetFamiliesNames();
                 _allPlacedElements = [..new FilteredElementCollector(_uidoc.Document)
                                            .WhereElementIsNotElementType()
                                            .ToElements()
@@ -186,7 +186,7 @@ namespace VALVANIA.Revit.RaisedFloor.Specification.ViewModels
                                                     {
                                                         if (el.get_Parameter(BuiltInParameter.HOST_AREA_COMPUTED).AsDouble() != default(double)) return true;
                                                     }
-                                                    else if (familesNames.Contains(elType.FamilyName)) return true;
+                                                    else if (familiesNames.Contains(elType.FamilyName)) return true;
                                                 }                                                    
                                                 return false;
                                             })];
@@ -212,8 +212,7 @@ namespace VALVANIA.Revit.RaisedFloor.Specification.ViewModels
                 var groups = new List<ElementGroupVM>();
                 foreach (var group in groupsEls)
                 {
-                    var VMgroup = new ElementGroupVM(group.ToList()); //new type for data binding
-                    groups.Add(VMgroup);
+                    groups.Add(new ElementGroupVM(group.ToList())); //new type for data binding
                 }
                 AllVMElementsGrouped = groups;
                 // New groups are created here, so reserve percentages typed earlier are reset to
