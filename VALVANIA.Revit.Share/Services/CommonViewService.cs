@@ -33,18 +33,16 @@ namespace VALVANIA.Revit.Share.Services
 
         public Window CreateWindow(Page page)
         {
-            var W = new WndTemplate(page);
-            return W;
+            return new WndTemplate(page);
         }
 
         public Window CreateWindow(Page page, double width, double height)
         {
-            var W = new WndTemplate(page)
+            return new WndTemplate(page)
             {
                 Width = width,
                 Height = height
             };
-            return W;
         }
 
 

@@ -63,7 +63,6 @@ namespace VALVANIA.Revit.Share.Services
         {
             var assembly = Assembly.GetExecutingAssembly();
             var resources = assembly.GetManifestResourceNames();
-            var assemblyName = assembly.GetName().Name;
             var resName = resources.FirstOrDefault(x => x.Contains("Excel_template"));
             // The template is copied to filePath first because ExcelPackage opens the existing
             // file and fills its first sheet.
@@ -108,8 +107,8 @@ namespace VALVANIA.Revit.Share.Services
                     for (int j = 0; j < dataLine.Data.Count(); j++)
                     {
                         // Values are stored as text, so numbers arrive in Excel as strings.
-                        var fittingInfo = dataLine.Data[j].ToString();
-                        sheet.Cells[3 + i, 1 + j].Value = fittingInfo;
+                        var cellText = dataLine.Data[j].ToString();
+                        sheet.Cells[index + i, 1 + j].Value = cellText;
                     }
                 }
 

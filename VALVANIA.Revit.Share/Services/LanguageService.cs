@@ -41,10 +41,10 @@ namespace VALVANIA.Revit.Share.Services
                     var firstLine = File.ReadLines(SettingsTempFilePath).FirstOrDefault();
                     if (!string.IsNullOrEmpty(firstLine))
                     {
-                        int.TryParse(firstLine, out int width);
-                        if (width == (int)LanguageType.RUS)
+                        int.TryParse(firstLine, out int languageNumber);
+                        if (languageNumber == (int)LanguageType.RUS)
                             return LanguageType.RUS;
-                        if (width == (int)LanguageType.ENG)
+                        if (languageNumber == (int)LanguageType.ENG)
                             return LanguageType.ENG;
                     }
                 }
