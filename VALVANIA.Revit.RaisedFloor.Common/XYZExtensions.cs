@@ -32,13 +32,13 @@ namespace VALVANIA.Revit.RaisedFloor.Common
 
             // The product is non-negative only when pointX lies between the endpoints, and it can
             // be at most the squared span.
-            var temp_1 = (pointX - lineStartX) * (lineEndX - pointX);
-            var temp_2 = Math.Pow(lineStartX - lineEndX, 2);
+            var productX = (pointX - lineStartX) * (lineEndX - pointX);
+            var spanXSquared = Math.Pow(lineStartX - lineEndX, 2);
 
-            var temp_3 = (pointY - lineStartY) * (lineEndY - pointY);
-            var temp_4 = Math.Pow(lineStartY - lineEndY, 2);
+            var productY = (pointY - lineStartY) * (lineEndY - pointY);
+            var spanYSquared = Math.Pow(lineStartY - lineEndY, 2);
 
-            if ((0 <= temp_1 && temp_1 <= temp_2) && (0 <= temp_3 && temp_3 <= temp_4))
+            if ((0 <= productX && productX <= spanXSquared) && (0 <= productY && productY <= spanYSquared))
                 return true;
             else
                 return false;
